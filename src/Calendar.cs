@@ -140,9 +140,8 @@ namespace RetroCalendar
                 CalDayPad pad = this.FetchDayPad(day);
                 if (pad != null)
                 {
-                    // A pad with null Content passes this test and marks the day as having
-                    // something.
-                    if (pad.Content != "")
+                    // A pad without Content (null after Load) does not mark the day.
+                    if (!string.IsNullOrEmpty(pad.Content))
                         eventOrPad = true;
                 }
             }
@@ -233,9 +232,11 @@ namespace RetroCalendar
             this.Events = this.Events.OrderBy(x => x.Time).ToList();
             foreach (CalDayPad cp in this.Pads.ToArray())
             {
-                // Pads get no null check here, so a pad with null Content makes Save throw
-                // partway, after events have already been pruned and reordered.
-                cp.Content = cp.Content.TrimEnd();
+                // Null content is normalised to "" as for events, so such a pad is dropped.
+                if (cp.Content == null)
+                    cp.Content = "";
+                else
+                    cp.Content = cp.Content.TrimEnd();
                 if (cp.Content == "")
                     this.Pads.Remove(cp);
             }

@@ -68,6 +68,10 @@ namespace RetroCalendar.Controls
         public CalView()
         {
             InitializeComponent();
+            // Mono's Select focuses a control only when it is already its container's
+            // ActiveControl, so after a cell edit a click here could leave nothing focused.
+            dateTimePicker.MouseDown += (s, e) => dateTimePicker.Focus();
+            txtDayPad.MouseDown += (s, e) => txtDayPad.Focus();
             CurrentDate = DateTime.Now;
         }
 

@@ -27,6 +27,7 @@ namespace RetroCalendar.Controls
         private DateTime _cd;
         private int _focusrow = -1;
         Image _alarm_icon;
+        static readonly Image _no_icon = new Bitmap(1, 1);
         private bool _enterFired = false;
 
 
@@ -231,8 +232,12 @@ namespace RetroCalendar.Controls
         public void PasteText(string text)
         {
             DataGridViewCell cell = dgvEvents.CurrentCell;
+            // Mono's editing box keeps its old text over a new cell value and writes it back, so
+            // the edit is ended before the value is set and begun again after.
+            dgvEvents.EndEdit();
             // Appends at the end of the cell's value, not at the caret; the cell must exist.
             cell.Value = cell.Value + text;
+            dgvEvents.BeginEdit(false);
         }
 
         public string SelectedText()
@@ -314,7 +319,8 @@ namespace RetroCalendar.Controls
 
                     if (! v)
                     {
-                        e.Value = null;
+                        // Mono paints a red "x" for a null image whatever NullValue says.
+                        e.Value = _no_icon;
                     }
                     else
                     {
@@ -367,7 +373,10 @@ namespace RetroCalendar.Controls
 
         private void dgvEvents_Enter(object sender, EventArgs e)
         {
-            FocusOnStartRow();
+            // Mono's EndEdit removes the focused editing box, which enters the grid again while
+            // EndEdit runs; an edit begun then is left without an editing control, so skip it.
+            if (dgvEvents.EditingControl == null)
+                FocusOnStartRow();
             _enterFired = true;
         }
 
