@@ -323,13 +323,13 @@ namespace RetroCalendar.Tests
                     box.Close();
                 }
             };
+            watch.Start();
             using (Session s = new Session(path))
             {
-                watch.Start();
                 while (DateTime.Now < next.AddSeconds(3))
                     Session.Pump();
-                watch.Dispose();
             }
+            watch.Dispose();
             File.Delete(path);
             Assert.Single(shown);
             Assert.Contains(next.AddMinutes(1).ToShortTimeString(), shown[0]);

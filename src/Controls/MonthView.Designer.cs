@@ -35,7 +35,7 @@ namespace RetroCalendar.Controls
             this.Controls.Add(this.monthCalendar);
             this.Name = "MonthView";
             this.Size = new System.Drawing.Size(446, 333);
-            this.VisibleChanged += new System.EventHandler(this.MonthView_VisibleChanged);
+            this.ParentChanged += new System.EventHandler(this.MonthView_ParentChanged);
             this.ResumeLayout(false);
         }
     }

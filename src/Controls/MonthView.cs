@@ -67,11 +67,11 @@ namespace RetroCalendar.Controls
             }
         }
 
-        private void MonthView_VisibleChanged(object sender, EventArgs e)
+        private void MonthView_ParentChanged(object sender, EventArgs e)
         {
-            // Events and notes may have changed in the other views since the last refresh.
-            if (Visible)
-                RefreshView();
+            // CalView puts the view back in its panel to show it; events and notes may have
+            // changed in the day view since the last refresh.
+            RefreshView();
         }
 
         private void monthCalendar_DateSelected(object sender, DateRangeEventArgs e)
