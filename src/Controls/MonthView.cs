@@ -69,9 +69,10 @@ namespace RetroCalendar.Controls
 
         private void MonthView_ParentChanged(object sender, EventArgs e)
         {
-            // CalView puts the view back in its panel to show it; events and notes may have
-            // changed in the day view since the last refresh.
-            RefreshView();
+            // CalView puts the view in its panel to show it; events and notes may have changed
+            // in the day view since the last refresh.
+            if (Parent != null)
+                RefreshView();
         }
 
         private void monthCalendar_DateSelected(object sender, DateRangeEventArgs e)
