@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -312,7 +313,7 @@ namespace RetroCalendar.Tests
             ev.Alarm = true;
             cal.Save(path);
 
-            var shown = new System.Collections.Generic.List<string>();
+            List<string> shown = new List<string>();
             System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer { Interval = 100 };
             // Runs inside the message box's own loop: notes the box and closes it as the user does.
             watch.Tick += (o, e) =>
