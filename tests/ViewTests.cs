@@ -140,6 +140,19 @@ namespace RetroCalendar.Tests
                 Assert.Equal(19, s.Grid.CurrentCell.RowIndex);
             }
             File.Delete(path);
+
+            // A day view shown before it has a calendar loads its columns and takes the settings when one comes.
+            using (Form host = new Form())
+            {
+                DayView dv = new DayView();
+                host.Controls.Add(dv);
+                host.Show();
+                dv.CurrentCalendar = new Calendar();
+                Session.Pump();
+                DataGridView grid = (DataGridView)dv.Controls[0];
+                Assert.Equal(new[] { "Alarm", "Time", "Content" }, grid.Columns.Cast<DataGridViewColumn>().Select(c => c.Name));
+                Assert.Equal("h:mm tt", grid.Columns["Time"].DefaultCellStyle.Format);
+            }
         }
 
         [Fact]
@@ -200,6 +213,8 @@ namespace RetroCalendar.Tests
                 s.ClickScrollArrow(false);
                 Assert.Equal("first", s.Pad.Text);
                 Assert.Equal("second", s.Cal.FetchDayPad(Today.AddDays(1)).Content);
+                s.View.CurrentCalendar = new Calendar();
+                Assert.Equal("", s.Pad.Text);
 
                 s.Picker.Value = Day;
                 Assert.Equal(Day, s.View.CurrentDate);
@@ -305,7 +320,7 @@ namespace RetroCalendar.Tests
         public void AnAlarmedEventRingsOnceAtItsTimeLessEarlyRing()
         {
             string path = CalendarTests.TempPath();
-            DateTime next = DateTime.Now.AddMinutes(1);
+            DateTime next = DateTime.Now.AddSeconds(65);
             next = next.Date.AddHours(next.Hour).AddMinutes(next.Minute);
             Calendar cal = new Calendar { EarlyRing = 1 };
             CalEvent ev = cal.AddEvent(next.AddMinutes(1));
@@ -327,6 +342,10 @@ namespace RetroCalendar.Tests
             watch.Start();
             using (Session s = new Session(path))
             {
+                // The program is busy across the minute's second zero: that second gets no tick.
+                while (DateTime.Now < next.AddMilliseconds(-500))
+                    Session.Pump();
+                Thread.Sleep(next.AddMilliseconds(1500) - DateTime.Now);
                 while (DateTime.Now < next.AddSeconds(3))
                     Session.Pump();
             }

@@ -33,6 +33,9 @@ namespace RetroCalendar.Controls
                 if (_mv != null){_mv.CurrentCalendar = _cal;}
                 if (_dv != null){_dv.CurrentCalendar = _cal;}
                 UpdateDate();
+                // The picker raises no change for the same date, so the new calendar's pad is
+                // loaded here.
+                if (_cal != null){LoadDayPad();}
             }
         }
 
@@ -64,6 +67,7 @@ namespace RetroCalendar.Controls
         }
 
         private DateTime? _lastalarm = null;
+        private int _lastminute = -1;
 
         public CalView()
         {
@@ -246,10 +250,12 @@ namespace RetroCalendar.Controls
         {
             DateTime now = DateTime.Now;
 
-            // The timer ticks every second but the work runs only when the seconds roll over to
-            // zero, so the clock and alarm check run once per minute.
-            if(now.Second == 0)
+            // The timer ticks every second but the work runs only on the first tick of a new
+            // minute, which may come after second zero when a tick is late, so the clock and
+            // alarm check run once per minute.
+            if(now.Minute != _lastminute)
             {
+                _lastminute = now.Minute;
                 UpdateTime();
 
                 if(_cal != null)

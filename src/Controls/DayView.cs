@@ -98,7 +98,9 @@ namespace RetroCalendar.Controls
             textCol.ReadOnly = true;
             textCol.Width = 100;
             textCol.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
-            SetupTimeFormat(textCol);
+            // Without a calendar yet, RefreshView sets the format once one is assigned.
+            if (_cal != null)
+                SetupTimeFormat(textCol);
 
             dgvEvents.Columns.Add(textCol);
 
@@ -291,7 +293,8 @@ namespace RetroCalendar.Controls
             int timeIndex = dgvEvents.Columns["Time"].Index;
             int contentIndex = dgvEvents.Columns["Content"].Index;
 
-            if (dgvEvents.CurrentCell.ColumnIndex == alarmIndex)
+            // Rebinding or an empty grid can leave no current cell.
+            if (dgvEvents.CurrentCell == null || dgvEvents.CurrentCell.ColumnIndex == alarmIndex)
             {
                 // do nothing
             }
@@ -394,6 +397,9 @@ namespace RetroCalendar.Controls
 
         private void FocusOnStartRow()
         {
+            // Before a calendar is assigned the grid has no rows and there is no start row.
+            if (_focusrow < 0)
+                return;
             dgvEvents.FirstDisplayedScrollingRowIndex = _focusrow;
             int contentIndex = dgvEvents.Columns["Content"].Index;
             dgvEvents.CurrentCell = dgvEvents.Rows[_focusrow].Cells[contentIndex];
