@@ -321,11 +321,10 @@ namespace RetroCalendar.Controls
             {
                 // The panel holds exactly one view at a time; the day pad is reloaded before the
                 // view is shown.
-                Panel pnl = panelView;
-                pnl.Controls.Clear();
-                pnl.Invalidate();
+                panelView.Controls.Clear();
+                panelView.Invalidate();
                 LoadDayPad();
-                pnl.Controls.Add(_dv);
+                panelView.Controls.Add(_dv);
                 _dv.Focus();
                 CurrentView = CurrentViews.Day;
             }
@@ -335,11 +334,10 @@ namespace RetroCalendar.Controls
         {
             if( _mv != null )
             {
-                Panel pnl = panelView;
-                pnl.Controls.Clear();
-                pnl.Invalidate();
+                panelView.Controls.Clear();
+                panelView.Invalidate();
                 LoadDayPad();
-                pnl.Controls.Add(_mv);
+                panelView.Controls.Add(_mv);
                 _mv.Focus();
                 CurrentView = CurrentViews.Month;
             }
