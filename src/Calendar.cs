@@ -150,16 +150,16 @@ namespace RetroCalendar
 
         public CalDayPad FetchDayPad(DateTime day)
         {
-            CalDayPad ev = null;
+            CalDayPad pad = null;
             foreach (CalDayPad cp in this.Pads)
             {
                 if (cp.Date.Date == day.Date)
                 {
-                    ev = cp;
+                    pad = cp;
                     break;
                 }
             }
-            return ev;
+            return pad;
         }
 
         public CalEvent AddEvent(DateTime time)
