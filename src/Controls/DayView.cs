@@ -356,15 +356,15 @@ namespace RetroCalendar.Controls
                     bool c = Convert.ToBoolean(dgvEvents.Rows[e.RowIndex].Cells[e.ColumnIndex].Value);
                     // Row indexes match the list because the grid is never sorted and users cannot
                     // add or delete rows.
-                    DayViewRow daycal = _rows[e.RowIndex];
-                    CalEvent evt = _cal.FetchEvent(daycal.TimeStamp);
+                    DayViewRow row = _rows[e.RowIndex];
+                    CalEvent evt = _cal.FetchEvent(row.TimeStamp);
                     if (evt == null)
                     {
                         // An empty slot gets a calendar event on first toggle so the alarm has
                         // somewhere to live.
-                        evt = _cal.AddEvent(daycal.TimeStamp);
+                        evt = _cal.AddEvent(row.TimeStamp);
                     }
-                    daycal.Alarm = c;
+                    row.Alarm = c;
                     evt.Alarm = c;
 
                     int contentIndex = dgvEvents.Columns["Content"].Index;
@@ -420,16 +420,16 @@ namespace RetroCalendar.Controls
                 {
                     // Uses the current row, which at end of edit is the edited row; an untouched
                     // blank slot still creates an event.
-                    DayViewRow daycal = _rows[dgvEvents.CurrentRow.Index];
-                    CalEvent evt = _cal.FetchEvent(daycal.TimeStamp);
+                    DayViewRow row = _rows[dgvEvents.CurrentRow.Index];
+                    CalEvent evt = _cal.FetchEvent(row.TimeStamp);
                     if (evt == null)
                     {
-                        evt = _cal.AddEvent(daycal.TimeStamp);
+                        evt = _cal.AddEvent(row.TimeStamp);
                     }
 
-                    if(evt.Content != daycal.Content)
+                    if(evt.Content != row.Content)
                     {
-                        evt.Content = daycal.Content;
+                        evt.Content = row.Content;
                         _cal.Changed = true;
                     }
                 }
